@@ -124,9 +124,9 @@ namespace ValroNix.NetAgent.LiveUpdate
 
 		private void Initial_config()
 		{
-			this.Invoke(new BarInvokerWait(BarInvokeWait));
 			try
 			{
+				this.Invoke(new BarInvokerWait(BarInvokeWait));
 				ReadConfig();
 				this.Invoke(new BarInvokerDownloadDiscription(UpdateDownloadText), new object[] {""});
 				this.Invoke(new BarInvokerContinue(BarInvokeContinue), new object[] {0});
@@ -234,6 +234,10 @@ namespace ValroNix.NetAgent.LiveUpdate
 			_iContentLength = responseConfig.ContentLength;
 			_sUpdateConfigFile = Path.GetTempFileName();
 			WebClient wClient =  new WebClient();
+			if (GlobalsParameter.ProxyEnable)
+			{
+				wClient.Proxy = GetProxy();
+			}
 			wClient.DownloadFile(configfile, _sUpdateConfigFile);
 
 			autoDownloadConfig();
@@ -497,6 +501,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 				software.CreateSubKey(SubKeyName).SetValue("Password", QuabeToUpdate.Password, RegistryValueKind.String);
 				software.CreateSubKey(SubKeyName).SetValue("CurrentDirectory", Environment.CurrentDirectory, RegistryValueKind.String);
 				software.CreateSubKey(SubKeyName).SetValue("OwnerName", OwnerName, RegistryValueKind.String);
+				software.CreateSubKey(SubKeyName).Flush();
 				flag = true;
 			}
 			catch
@@ -724,7 +729,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 			}
 
 
-			if(!Directory.Exists(firstPath))
+			if(!Directory.Exists(firstPath) && !File.Exists(firstPath))
 				return;
 
 			FileInfo fileinfo = new FileInfo(firstPath);
@@ -1190,7 +1195,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 			cmdInstall.Enabled = true;
 			lblDisplay.Text = "";
 			lblDownloaded.Text = "";
-			ExitUpdate();
+			this.Close();
 		}
 
 		private void mnuConnection_Click(object sender, System.EventArgs e)
