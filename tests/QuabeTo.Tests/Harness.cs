@@ -157,10 +157,21 @@ namespace ValroNix.NetAgent.LiveUpdate.Tests
 			return thread.Join(30000);
 		}
 
+		// Polls the condition; the forms change under it (Application.OpenForms, handles), so it may throw before it holds.
 		public static void Until(Func<bool> condition)
 		{
-			for (int i = 0; !condition(); i++)
+			for (int i = 0; ; i++)
 			{
+				try
+				{
+					if (condition())
+					{
+						return;
+					}
+				}
+				catch (InvalidOperationException)
+				{
+				}
 				Assert.True(i < 300, "timed out");
 				Thread.Sleep(100);
 			}

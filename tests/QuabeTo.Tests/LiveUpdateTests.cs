@@ -101,6 +101,8 @@ namespace ValroNix.NetAgent.LiveUpdate.Tests
 
 				app.Form.BeginInvoke((Action)(() => app.Form.MainMenuStrip.Items["mnuConnection"].PerformClick()));
 				frmConnection connection = App.Open<frmConnection>();
+				// loaded once one of the two proxy types is checked
+				App.Until(() => (bool)connection.Invoke((Func<bool>)(() => ((RadioButton)connection.Controls["rdoAuto"]).Checked || ((RadioButton)connection.Controls["rdoManual"]).Checked)));
 				connection.Invoke((Action)(() =>
 				{
 					((CheckBox)connection.Controls["chkEnable"]).Checked = true;
