@@ -132,7 +132,13 @@ namespace ValroNix.NetAgent.LiveUpdate
 				this.Invoke(new BarInvokerContinue(BarInvokeContinue), new object[] {0});
 				this.Invoke(new BarUpdateInvokeEnable(UpdateInvokeEnable), new object[] {true});
 			}
-			catch{}
+			catch(Exception ex)
+			{
+				if (!this.IsDisposed)
+				{
+					this.Invoke(new BarUpdateDisplay(BarInvokerShowError), new object[] {ex.Message});
+				}
+			}
 		}
 
 		private string CheckVersion(string _lastUpateVersion, string _currentVersion)
@@ -175,9 +181,10 @@ namespace ValroNix.NetAgent.LiveUpdate
 		{
 			// HKCU\Software\JALNOREN\QuabeTo
 
+			RegistryKey regKey = null;
 			try
 			{
-				RegistryKey regKey = Registry.CurrentUser.OpenSubKey("Software\\JALNOREN\\QuabeTo");
+				regKey = Registry.CurrentUser.OpenSubKey("Software\\JALNOREN\\QuabeTo");
 
 				int iValue;
                 object value = regKey.GetValue("Enable"); iValue = (int)value;
@@ -197,12 +204,17 @@ namespace ValroNix.NetAgent.LiveUpdate
 
 				value = regKey.GetValue("ProxyType"); iValue = (int)value;
 				GlobalsParameter.AuthenType = (iValue == 1) ? ProxyAuthenType.Manual : ProxyAuthenType.Auto;
-				
-				regKey.Close();
 			}
 			catch
 			{
 				GlobalsParameter.ProxyEnable = false;
+			}
+			finally
+			{
+				if (regKey != null)
+				{
+					regKey.Close();
+				}
 			}
 		}
 
@@ -222,6 +234,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 				}
 
 				responseConfig = (HttpWebResponse)request.GetResponse();
+				_iContentLength = responseConfig.ContentLength;
 				responseConfig.Close();
 			}
 			catch(Exception ex)
@@ -231,7 +244,6 @@ namespace ValroNix.NetAgent.LiveUpdate
 				return;
 			}
 			
-			_iContentLength = responseConfig.ContentLength;
 			_sUpdateConfigFile = Path.GetTempFileName();
 			WebClient wClient =  new WebClient();
 			if (GlobalsParameter.ProxyEnable)
@@ -267,7 +279,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 				return _WebProxy;
 			}
 
-			if( (GlobalsParameter.ProxyServer.Length == 0) && (GlobalsParameter.ProxyPort == 0))
+			if( (GlobalsParameter.ProxyServer.Length == 0) || (GlobalsParameter.ProxyPort == 0))
 			{
 				throw new NullReferenceException("Proxy Server is null or Proxy Port equal Zero.");
 			}
@@ -527,7 +539,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 		}
 		private void UpdateProgressBar(int progress, long total)
 		{
-			progressBar1.Value = (progress / 1024);
+			progressBar1.Value = Math.Min(progress / 1024, progressBar1.Maximum);
 			this.lblDownloaded.Text = string.Format("{0} of {1}", @TotalSize(progress), @TotalSize(total));
 		}
 
@@ -542,7 +554,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 
 			if (!File.Exists(_sUpdateFile))
 			{
-				MessageBox.Show(this, "Error while update..", Title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				this.Invoke(new BarUpdateDisplay(BarInvokerShowError), new object[] {"Error while update.."});
 			}
 			else
 			{
@@ -552,7 +564,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 				}
 				else
 				{
-					DoUpdate();
+					this.Invoke(new BarInvokerWait(DoUpdate));
 				}
 			}
 		}
@@ -1115,6 +1127,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 
 							WebResponse sizeResponse = sizeRequest.GetResponse();
 							_iContentLength = sizeResponse.ContentLength;
+							sizeResponse.Close();
 						}
 						else
 						{
@@ -1125,8 +1138,8 @@ namespace ValroNix.NetAgent.LiveUpdate
 							}
 
 							HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-							response.Close();
 							_iContentLength = response.ContentLength;
+							response.Close();
 						}
 					}										
 					catch(Exception ex)

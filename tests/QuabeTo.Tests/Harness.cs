@@ -63,14 +63,14 @@ namespace ValroNix.NetAgent.LiveUpdate.Tests
 		}
 
 		// One entry of updater.xml, with the file it serves.
-		public void Add(string description, string version, string localfilename, byte[] content = null, string protocol = "HTTP", string process = "COPY", string filename = null, string datemod = "25691218093015250")
+		public void Add(string description, string version, string localfilename, byte[] content = null, string protocol = "HTTP", string process = "COPY", string filename = null, string datemod = "25691218093015250", string baseurl = null)
 		{
 			filename = filename ?? description + ".bin";
 			if (content != null)
 			{
 				File.WriteAllBytes(Served(filename), content);
 			}
-			string baseurl = (protocol == "FTP") ? "ftp://localhost:" + FtpPort + "/netagent/updater/" : "http://updates.example/netagent/updater/";
+			baseurl = baseurl ?? ((protocol == "FTP") ? "ftp://localhost:" + FtpPort + "/netagent/updater/" : "http://updates.example/netagent/updater/");
 			entries.AppendFormat("<file><baseprotocol>{0}</baseprotocol><baseurl>{1}</baseurl><user>{2}</user><pass>{3}</pass><filename>{4}</filename><version>{5}</version><datemod>{6}</datemod><filedescription>{7}</filedescription><releasenote>{7} notes</releasenote><localfilename>{8}</localfilename><process>{9}</process></file>",
 				protocol, baseurl, User, Password, filename, version, datemod, description, localfilename, process);
 			File.WriteAllText(Served("updater.xml"), "<?xml version=\"1.0\"?><updater>" + entries + "</updater>");

@@ -54,21 +54,42 @@ namespace ValroNix.NetAgent.LiveUpdate.Tests
 		[Fact]
 		public void UpdateReplacesCheckedProductsOverHttpAndFtpButNotAnOldNetAgent()
 		{
-			byte[] overHttp = Content(3000), overFtp = Content(5000);
-			string first = server.LocalFile("first.exe", QuabeToFile), second = server.LocalFile("second.exe", QuabeToFile), netAgent = server.LocalFile("NetAgent.exe", QuabeToFile);
+			byte[] overHttp = Content(3000), overFtp = Content(5000), chunked = Content(20000);
+			string first = server.LocalFile("first.exe", QuabeToFile), second = server.LocalFile("second.exe", QuabeToFile), third = server.LocalFile("third.exe", QuabeToFile), netAgent = server.LocalFile("NetAgent.exe", QuabeToFile);
 			server.Add("First", "1.1.0.0", first, overHttp);
 			server.Add("Second", "1.1.0.0", second, overFtp, "FTP", "MOVE");
+			// a server that sends no length, for the size request (which closes its response unread) and the download
+			HttpListener listener = new HttpListener();
+			listener.Prefixes.Add("http://127.0.0.1:" + UpdateServer.FreePort() + "/");
+			listener.Start();
+			new Thread(() =>
+			{
+				for (int i = 0; i < 2; i++)
+				{
+					HttpListenerResponse response = listener.GetContext().Response;
+					response.SendChunked = true;
+					try
+					{
+						response.OutputStream.Write(chunked, 0, chunked.Length);
+						response.Close();
+					}
+					catch (Exception)
+					{
+					}
+				}
+			}) { IsBackground = true }.Start();
+			server.Add("Chunked", "1.1.0.0", third, baseurl: listener.Prefixes.First());
 			server.Add("NetAgent", "2.2.0.0", netAgent, overHttp);
 			App app = new App().Ready();
 			CheckedListBox list = app.Control<CheckedListBox>("chkListBoxProduct");
 			List<string> progress = new List<string>();
 			app.Get(() => { Label label = app.Control<Label>("lblDownloaded"); label.TextChanged += delegate { progress.Add(label.Text); }; return 0; });
 
-			app.Get(() => { list.SetItemChecked(0, false); list.SetItemChecked(1, false); list.SetItemChecked(2, false); return 0; });
+			app.Get(() => { list.SetItemChecked(0, false); list.SetItemChecked(1, false); list.SetItemChecked(2, false); list.SetItemChecked(3, false); return 0; });
 			app.Click("cmdInstall");
 			Assert.Equal("No product selected or no update.", App.Answer("OK"));
 
-			app.Get(() => { list.SetItemChecked(0, true); list.SetItemChecked(1, true); list.SetItemChecked(2, true); return 0; });
+			app.Get(() => { list.SetItemChecked(0, true); list.SetItemChecked(1, true); list.SetItemChecked(2, true); list.SetItemChecked(3, true); return 0; });
 			app.Click("cmdInstall");
 			Assert.StartsWith("Found NetAgent version not support Live update", App.Answer("OK"));
 			Assert.Equal(App.ThankYou, App.Answer("OK"));
@@ -76,6 +97,8 @@ namespace ValroNix.NetAgent.LiveUpdate.Tests
 
 			Assert.Equal(overHttp, File.ReadAllBytes(first));
 			Assert.Equal(overFtp, File.ReadAllBytes(second));
+			Assert.Equal(chunked, File.ReadAllBytes(third));
+			listener.Close();
 			Assert.Equal(QuabeToFile, File.ReadAllBytes(netAgent));
 			Assert.Contains("2.93 KB of 2.93 KB", progress);
 			Assert.Contains("4.88 KB of 4.88 KB", progress);
