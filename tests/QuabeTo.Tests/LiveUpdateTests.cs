@@ -85,11 +85,11 @@ namespace ValroNix.NetAgent.LiveUpdate.Tests
 			List<string> progress = new List<string>();
 			app.Get(() => { Label label = app.Control<Label>("lblDownloaded"); label.TextChanged += delegate { progress.Add(label.Text); }; return 0; });
 
-			app.Get(() => { list.SetItemChecked(0, false); list.SetItemChecked(1, false); list.SetItemChecked(2, false); list.SetItemChecked(3, false); return 0; });
+			app.Get(() => { for (int i = 0; i < list.Items.Count; i++) list.SetItemChecked(i, false); return 0; });
 			app.Click("cmdInstall");
 			Assert.Equal("No product selected or no update.", App.Answer("OK"));
 
-			app.Get(() => { list.SetItemChecked(0, true); list.SetItemChecked(1, true); list.SetItemChecked(2, true); list.SetItemChecked(3, true); return 0; });
+			app.Get(() => { for (int i = 0; i < list.Items.Count; i++) list.SetItemChecked(i, true); return 0; });
 			app.Click("cmdInstall");
 			Assert.StartsWith("Found NetAgent version not support Live update", App.Answer("OK"));
 			Assert.Equal(App.ThankYou, App.Answer("OK"));
