@@ -14,14 +14,14 @@ namespace ValroNix.NetAgent.LiveUpdate
     public partial class frmLiveUpdate : System.Windows.Forms.Form
     {
 		public delegate void BarInvokerProgressBar(int current, long total);
-		public delegate void BarInvoker(int KbCount);
+		public delegate void BarInvoker(int ByteCount);
 		public delegate void BarInvokerShowMessageBox(string Message);
 		public delegate void BarInvokerWait();
 		public delegate void BarUpdateInvokeEnable(bool enable);
 		public delegate void BarUpdateDisplay(string Display);
-		public delegate void BarInvokerDownloadDiscription(string descripter);
+		public delegate void BarInvokerDownloadDescription(string description);
 		public delegate void BarInvokerContinue(int Progress);
-		public delegate void BarInvokerLitUpdate(DownloadFileInfo upInfo);
+		public delegate void BarInvokerListUpdate(DownloadFileInfo upInfo);
 		public delegate void BarCancelInvokeEnable(bool enable);
 
 		public delegate void BarUpdateDownload(string Download);
@@ -38,7 +38,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 
 		private byte[] _DataBuffer = new byte[8191];
 		private string _NetAgentVersion = "1.0.0.0";
-		private DateTime _NetAgentLasgMod = new DateTime();
+		private DateTime _NetAgentLastMod = new DateTime();
 		private string _NetConfigVersion = "1.0.0.0";
 		private DownloadProtocol _DownloadProtocol = DownloadProtocol.Http;
 		private WebClient _oWebClient;
@@ -128,7 +128,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 			{
 				this.Invoke(new BarInvokerWait(BarInvokeWait));
 				ReadConfig();
-				this.Invoke(new BarInvokerDownloadDiscription(UpdateDownloadText), new object[] {""});
+				this.Invoke(new BarInvokerDownloadDescription(UpdateDownloadText), new object[] {""});
 				this.Invoke(new BarInvokerContinue(BarInvokeContinue), new object[] {0});
 				this.Invoke(new BarUpdateInvokeEnable(UpdateInvokeEnable), new object[] {true});
 			}
@@ -141,10 +141,10 @@ namespace ValroNix.NetAgent.LiveUpdate
 			}
 		}
 
-		private string CheckVersion(string _lastUpateVersion, string _currentVersion)
+		private string CheckVersion(string _lastUpdateVersion, string _currentVersion)
 		{
 			System.Version curVer = new System.Version(_currentVersion);
-			System.Version newVer = new System.Version(_lastUpateVersion);
+			System.Version newVer = new System.Version(_lastUpdateVersion);
 
 			string displayVersion = "";
 			if (newVer.CompareTo(curVer) > 0)
@@ -162,17 +162,17 @@ namespace ValroNix.NetAgent.LiveUpdate
 		{
 			if( NewVersion.CompareTo(OldVersion) > 0 )
 			{
-				// NewVersoin > OldVersion
+				// NewVersion > OldVersion
 				return 1;
 			}
 			else if( NewVersion.CompareTo(OldVersion) == 0 )
 			{
-				// NewVersoin = OldVersion
+				// NewVersion = OldVersion
 				return 0;
 			}
 			else
 			{
-				// NewVersoin < OldVersion
+				// NewVersion < OldVersion
 				return -1;
 			}
 		}
@@ -473,8 +473,8 @@ namespace ValroNix.NetAgent.LiveUpdate
 			bool flag = true;
 
 			string SubKeyName = @"JALNOREN\NetDownload";
-			RegistryKey lm = Registry.CurrentUser;
-			RegistryKey software = lm.OpenSubKey(@"Software", true);
+			RegistryKey currentUser = Registry.CurrentUser;
+			RegistryKey software = currentUser.OpenSubKey(@"Software", true);
 			try
 			{
 				software.DeleteSubKey(SubKeyName);
@@ -487,7 +487,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 			finally
 			{
 				software.Close();
-				lm.Close();
+				currentUser.Close();
 			}
 			return flag;
 		}
@@ -497,8 +497,8 @@ namespace ValroNix.NetAgent.LiveUpdate
 			bool flag = false;
 			string SubKeyName = @"JALNOREN\NetDownload";
 			
-			RegistryKey lm = Registry.CurrentUser;
-			RegistryKey software = lm.OpenSubKey(@"Software", true);
+			RegistryKey currentUser = Registry.CurrentUser;
+			RegistryKey software = currentUser.OpenSubKey(@"Software", true);
 			try
 			{
 				software.CreateSubKey(SubKeyName).SetValue("BaseProtocol", QuabeToUpdate.BaseProtocol.ToString(), RegistryValueKind.String);
@@ -523,7 +523,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 			finally
 			{
 				software.Close();
-				lm.Close();
+				currentUser.Close();
 			}
 			return flag;
 		}
@@ -601,7 +601,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 				this.Invoke(new BarUpdateDisplay(BarInvokerDisplay), new object[] {mainMessage});
 				this.Invoke(new BarUpdateDownload(UpdateDownloadText),new object[] {""});
 
-				bool checkNetAgentVerison = true;
+				bool checkNetAgentVersion = true;
 
 				int i = 0;
 				int ii = listPostProcess.Count;
@@ -633,8 +633,8 @@ namespace ValroNix.NetAgent.LiveUpdate
 
 							if( CheckNewVersion( new Version("2.1.0.0"), vFileVersion) > 0)
 							{
-								this.Invoke(new BarInvokerShowMessageBox(AlertWarnning), new object[] {"Found NetAgent version not support Live update\r\nPlease contact Mitenix Customer Support for Update new version!."});
-								checkNetAgentVerison = false;
+								this.Invoke(new BarInvokerShowMessageBox(AlertWarning), new object[] {"Found NetAgent version not support Live update\r\nPlease contact Mitenix Customer Support for Update new version!."});
+								checkNetAgentVersion = false;
 							}
 						}
 						else if(File.Exists(item.InstallPath))
@@ -651,13 +651,13 @@ namespace ValroNix.NetAgent.LiveUpdate
 
 							if( CheckNewVersion( new Version("2.1.0.0"), vFileVersion) > 0)
 							{
-								this.Invoke(new BarInvokerShowMessageBox(AlertWarnning), new object[] {"Found NetAgent version not support Live update\r\nPlease contact Mitenix Customer Support for Update new version!."});
-								checkNetAgentVerison = false;
+								this.Invoke(new BarInvokerShowMessageBox(AlertWarning), new object[] {"Found NetAgent version not support Live update\r\nPlease contact Mitenix Customer Support for Update new version!."});
+								checkNetAgentVersion = false;
 							}
 						}
 					}
 					
-					if (checkNetAgentVerison)
+					if (checkNetAgentVersion)
 					{
 						if(item.UpdateProcess == LiveUpdateProcess.Excutable)
 						{
@@ -699,7 +699,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 
 		}
 
-		private void AlertInfomation(string Message)
+		private void AlertInformation(string Message)
 		{
 			MessageBox.Show(this, Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
 		}
@@ -709,7 +709,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 			MessageBox.Show(this, Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
 
-		private void AlertWarnning(string Message)
+		private void AlertWarning(string Message)
 		{
 			MessageBox.Show(this, Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 		}
@@ -883,7 +883,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 					i++;
 
 					if((downInfo.NeedUpdate && downInfo.LocalFilename.Length > 0) || downInfo.LocalFilename.Length == 0)
-						this.Invoke(new BarInvokerLitUpdate(UpdateList_List), new object[] {downInfo});
+						this.Invoke(new BarInvokerListUpdate(UpdateList_List), new object[] {downInfo});
 
 				}
 
@@ -1020,7 +1020,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 					}
 					else if(StringDecomposition[0].Trim().ToUpper() == "NETAGENTLASTUPDATE")
 					{
-						_NetAgentLasgMod = (StringDecomposition[1].Trim() != null)? StrToDateTime(StringDecomposition[1].Trim()) : new DateTime();
+						_NetAgentLastMod = (StringDecomposition[1].Trim() != null)? StrToDateTime(StringDecomposition[1].Trim()) : new DateTime();
 					}
 					
 					NextLine = r.ReadLine();
@@ -1257,7 +1257,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 			cmdInstall.Enabled = enable;
 		}
 
-		private void BarInvokerShowInfomation(string message)
+		private void BarInvokerShowInformation(string message)
 		{
 			MessageBox.Show(this, message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
 		}
