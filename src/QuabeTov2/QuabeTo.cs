@@ -186,24 +186,12 @@ namespace ValroNix.NetAgent.LiveUpdate
 			{
 				regKey = Registry.CurrentUser.OpenSubKey("Software\\JALNOREN\\QuabeTo");
 
-				int iValue;
-                object value = regKey.GetValue("Enable"); iValue = (int)value;
-				GlobalsParameter.ProxyEnable = (iValue == 1) ? true : false;
-
-				value = regKey.GetValue("ProxyServer"); string sValue = value.ToString();
-				GlobalsParameter.ProxyServer = sValue;
-
-				value = regKey.GetValue("Port");  iValue = (int)value;
-				GlobalsParameter.ProxyPort = iValue;
-
-				value = regKey.GetValue("Username"); sValue = value.ToString();
-				GlobalsParameter.ProxyUsername = sValue;
-
-				value = regKey.GetValue("Password"); sValue = value.ToString();
-				GlobalsParameter.ProxyPassword = sValue;
-
-				value = regKey.GetValue("ProxyType"); iValue = (int)value;
-				GlobalsParameter.AuthenType = (iValue == 1) ? ProxyAuthenType.Manual : ProxyAuthenType.Auto;
+				GlobalsParameter.ProxyEnable = ((int)regKey.GetValue("Enable") == 1);
+				GlobalsParameter.ProxyServer = regKey.GetValue("ProxyServer").ToString();
+				GlobalsParameter.ProxyPort = (int)regKey.GetValue("Port");
+				GlobalsParameter.ProxyUsername = regKey.GetValue("Username").ToString();
+				GlobalsParameter.ProxyPassword = regKey.GetValue("Password").ToString();
+				GlobalsParameter.AuthenType = ((int)regKey.GetValue("ProxyType") == 1) ? ProxyAuthenType.Manual : ProxyAuthenType.Auto;
 			}
 			catch
 			{
@@ -540,7 +528,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 		private void UpdateProgressBar(int progress, long total)
 		{
 			progressBar1.Value = Math.Min(progress / 1024, progressBar1.Maximum);
-			this.lblDownloaded.Text = string.Format("{0} of {1}", @TotalSize(progress), @TotalSize(total));
+			this.lblDownloaded.Text = string.Format("{0} of {1}", TotalSize(progress), TotalSize(total));
 		}
 
 		private void UpdateProgressBarValue(int value)
@@ -581,8 +569,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 
 		public Version AssemblyVersions(FileInfo filename)
 		{
-			Version fileAssemblyVersion = System.Reflection.AssemblyName.GetAssemblyName(filename.FullName).Version;
-			return fileAssemblyVersion;
+			return System.Reflection.AssemblyName.GetAssemblyName(filename.FullName).Version;
 		}
 
 		public Version AssemblyVersionsStr(FileInfo filename)
@@ -624,7 +611,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 							neFileInfo = new FileInfo("NetAgent.exe");
 							try
 							{
-								vFileVersion = new Version(AssemblyVersionsStr(neFileInfo).ToString());
+								vFileVersion = AssemblyVersionsStr(neFileInfo);
 							}
 							catch
 							{
@@ -642,7 +629,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 							neFileInfo = new FileInfo(item.InstallPath);
 							try
 							{
-								vFileVersion = new Version(AssemblyVersions(neFileInfo).ToString());
+								vFileVersion = AssemblyVersions(neFileInfo);
 							}
 							catch
 							{
@@ -870,7 +857,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 						QuabeToUpdate = downInfo;
 					}
 
-					if(File.Exists(@downInfo.LocalFilename))
+					if(File.Exists(downInfo.LocalFilename))
 					{
 						downInfo.NeedUpdate = true;
 					}
@@ -968,9 +955,9 @@ namespace ValroNix.NetAgent.LiveUpdate
 		{
 			Version currentVersion;
 			bool allowDownload = true;
-			if(File.Exists(@upInfo.LocalFilename))
+			if(File.Exists(upInfo.LocalFilename))
 			{
-				currentVersion = AssemblyVersionsStr(new FileInfo(@upInfo.LocalFilename));
+				currentVersion = AssemblyVersionsStr(new FileInfo(upInfo.LocalFilename));
 				if (currentVersion.CompareTo(new Version("0.0.0.0")) == 0)
 				{
 					allowDownload = false;
@@ -1165,7 +1152,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 
 		private string TotalSize(int size)
 		{
-			return TotalSize(long.Parse(size.ToString()));
+			return TotalSize((long)size);
 		}
 
 		private string TotalSize(long size)
