@@ -308,7 +308,7 @@ namespace ValroNix.NetAgent.LiveUpdate
 			
 			_oStream = _oWebClient.OpenRead(Url);
 			_oFile = new FileStream(FilePath, FileMode.Create);
-			_oStream.BeginRead(_DataBuffer, 0, 8191, new AsyncCallback(AsynDownload), null);
+			_oStream.BeginRead(_DataBuffer, 0, _DataBuffer.Length, new AsyncCallback(AsynDownload), null);
 		}
 
 		private void AsynDownload(IAsyncResult ar)
@@ -366,7 +366,7 @@ namespace ValroNix.NetAgent.LiveUpdate
                     
 					this.Invoke(new BarInvokerProgressBar(UpdateProgressBar), new object[] {_iTotalBytes, _iContentLength});
 					this.Invoke(new BarInvoker(DisplayBar), new object[] {_iTotalBytes});
-					_oStream.BeginRead(_DataBuffer, 0, 8191, new AsyncCallback(AsynDownload), null);
+					_oStream.BeginRead(_DataBuffer, 0, _DataBuffer.Length, new AsyncCallback(AsynDownload), null);
 				}
 			}
 		}
